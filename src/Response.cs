@@ -17,7 +17,7 @@ namespace ZalriLor.Facade
         private string DELETEPRODUCT_CMD = "DELETE Product WHERE ID_Product = '{0}'";
         private string DELETESALEBILL_CMD = "DELETE SaleBill WHERE ID_SaleBill = '{0}' DELETE SaleBillProduct WHERE ID_SaleBill = '{0}'";
         private string DELETESALERTNBILL_CMD = "DELETE SaleRtnBill WHERE ID_SaleRtnBill = '{0}' DELETE SaleRtnBillProduct WHERE ID_SaleRtnBill = '{0}'";
-        private string SALEOUTDEPOTBILL_CMD = "DELETE SaleOutDepotBill WHERE ID_SaleOutDepotBill = '{0}' DELETE SaleOutDepotBill WHERE ID_SaleOutDepotBill = '{0}'";
+        private string SALEOUTDEPOTBILL_CMD = "DELETE SaleOutDepotBill WHERE ID_SaleOutDepotBill = '{0}' DELETE SaleOutDepotBillProduct WHERE ID_SaleOutDepotBill = '{0}'";
         private string DELETEEXPRESSDELIVERY_CMD = "DELETE ExpressDelivery WHERE ID_ExpressDelivery = '{0}' DELETE ExpressDeliveryDetail WHERE ID_ExpressDelivery = '{0}'";
 
         private string UPDATEPRODUCTSTOCK_CMD = "UPDATE Product SET Quantity_Product = @p1 WHERE ID_Product = @p0";
@@ -56,7 +56,7 @@ namespace ZalriLor.Facade
         /// </summary>
         private string INSERTSALEOUTDEPOTBILL_CMD = @"DELETE SaleOutDepotBill WHERE ID_SaleOutDepotBill = @ID_SaleOutDepotBill INSERT INTO SaleOutDepotBill (ID_SaleOutDepotBill, No_SaleOutDepotBill, Date_SaleOutDepotBill, AssessDate_SaleOutDepotBill, CreateDate_SaleOutDepotBill, LastModDate_SaleOutDepotBill) VALUES (@ID_SaleOutDepotBill, @No_SaleOutDepotBill, @Date_SaleOutDepotBill,@AssessDate_SaleOutDepotBill, @CreateDate_SaleOutDepotBill, @LastModDate_SaleOutDepotBill)";
 
-        private string INSERTSALEOUTDEPOTBILLPRODUCT_CMD = @"DELETE SaleOutDepotBillProduct WHERE ID_SaleOutDepotBill = @ID_SaleOutDepotBill INSERT INTO SaleOutDepotBillProduct (ID_SaleOutDepotBillProduct, No_SaleOutDepotBillProduct, ID_SaleOutDepotBill, Type_FromBill, No_FromBill, No_FromBillProduct, No_Product, Name_Product, Quantity_SaleOutDepotBillProduct, ID_IndentBillOnNet) VALUES (@ID_SaleOutDepotBillProduct, @No_SaleOutDepotBillProduct, @ID_SaleOutDepotBill, @Type_FromBill, @No_FromBill, @No_FromBillProduct, @No_Product, @Name_Product, @Quantity_SaleOutDepotBillProduct, @ID_IndentBillOnNet)";
+        private string INSERTSALEOUTDEPOTBILLPRODUCT_CMD = @"DELETE SaleOutDepotBillProduct WHERE ID_SaleOutDepotBillProduct = @ID_SaleOutDepotBillProduct INSERT INTO SaleOutDepotBillProduct (ID_SaleOutDepotBillProduct, No_SaleOutDepotBillProduct, ID_SaleOutDepotBill, Type_FromBill, No_FromBill, No_FromBillProduct, No_Product, Name_Product, Quantity_SaleOutDepotBillProduct, ID_IndentBillOnNet) VALUES (@ID_SaleOutDepotBillProduct, @No_SaleOutDepotBillProduct, @ID_SaleOutDepotBill, @Type_FromBill, @No_FromBill, @No_FromBillProduct, @No_Product, @Name_Product, @Quantity_SaleOutDepotBillProduct, @ID_IndentBillOnNet)";
 
         private string INSERTEXPRESSDELIVERY_CMD = @"INSERT INTO ExpressDelivery (ID_ExpressDelivery, No_ExpressDelivery, Date_ExpressDelivery, Transporter_ExpressDelivery, ConsignTel_ExpressDelivery, Consignor_ExpressDelivery, CreateDate_ExpressDelivery, LastModDate_ExpressDelivery, AssessDate_ExpressDelivery) VALUES(@ID_ExpressDelivery, @No_ExpressDelivery, @Date_ExpressDelivery, @Transporter_ExpressDelivery, @ConsignTel_ExpressDelivery, @Consignor_ExpressDelivery, @CreateDate_ExpressDelivery, @LastModDate_ExpressDelivery, @AssessDate_ExpressDelivery)";
 
