@@ -108,7 +108,6 @@ namespace ZalriLor.Stubs.SqlServer
 					case 0x01: Run(Encoding.Unicode.GetString(reader.ReadBytes(message.Length)), new Dictionary<string, object>(), false); break;
 					case 0x03: Rpc(reader); break;
 					case 0x0E: TransactionRequest(reader.ReadUInt16()); break;
-					case 0x06: Done(0xFD, 0x20, 0, 0); break;
 				}
 				Flush();
 			}
@@ -388,21 +387,11 @@ namespace ZalriLor.Stubs.SqlServer
 		private static object ReadValue(BinaryReader reader)
 		{
 			byte type = reader.ReadByte();
-			if (type == 0xE7 || type == 0xEF)
+			if (type == 0xE7)
 			{
-				ushort max = reader.ReadUInt16();
-				reader.ReadBytes(5);
-				if (max != 0xFFFF)
-				{
-					ushort length = reader.ReadUInt16();
-					return length == 0xFFFF ? null : Encoding.Unicode.GetString(reader.ReadBytes(length));
-				}
-				if (reader.ReadUInt64() == ulong.MaxValue)
-					return null;
-				MemoryStream text = new MemoryStream();
-				for (int chunk; (chunk = reader.ReadInt32()) != 0; )
-					text.Write(reader.ReadBytes(chunk), 0, chunk);
-				return Encoding.Unicode.GetString(text.ToArray());
+				reader.ReadBytes(7);
+				ushort length = reader.ReadUInt16();
+				return length == 0xFFFF ? null : Encoding.Unicode.GetString(reader.ReadBytes(length));
 			}
 			reader.ReadByte();
 			byte scale = 0;
@@ -426,8 +415,6 @@ namespace ZalriLor.Stubs.SqlServer
 					byte[] bits = new byte[16];
 					Array.Copy(data, 1, bits, 0, Math.Min(12, size - 1));
 					return (double)new decimal(BitConverter.ToInt32(bits, 0), BitConverter.ToInt32(bits, 4), BitConverter.ToInt32(bits, 8), data[0] == 0, scale);
-				case 0x6D:
-					return size == 4 ? BitConverter.ToSingle(data, 0) : BitConverter.ToDouble(data, 0);
 				default:
 					return size == 1 ? data[0] : size == 2 ? BitConverter.ToInt16(data, 0) : size == 4 ? BitConverter.ToInt32(data, 0) : BitConverter.ToInt64(data, 0);
 			}
@@ -461,7 +448,7 @@ namespace ZalriLor.Stubs.SqlServer
 			for (int i = 0; i < names.Length; i++)
 			{
 				object first = rows.Select(r => r[i]).FirstOrDefault(v => v != DBNull.Value);
-				types[i] = (types[i] ?? (first is long ? "int" : first is double ? "float" : "nvarchar")).ToLowerInvariant();
+				types[i] = (types[i] ?? (first is long ? "int" : "nvarchar")).ToLowerInvariant();
 				Bytes(0, 0, 0, 0, 1, 0);
 				string type = types[i];
 				if (type.StartsWith("uniqueidentifier"))
@@ -474,8 +461,6 @@ namespace ZalriLor.Stubs.SqlServer
 					Bytes(0x26, 4);
 				else if (type.StartsWith("bit"))
 					Bytes(0x68, 1);
-				else if (type.StartsWith("float") || type.StartsWith("real"))
-					Bytes(0x6D, 8);
 				else
 				{
 					Bytes(0xE7, 0x40, 0x1F, 0x09, 0x04, 0xD0, 0x00, 0x34);
@@ -530,10 +515,8 @@ namespace ZalriLor.Stubs.SqlServer
 			}
 			else if (type.StartsWith("int"))
 				data = BitConverter.GetBytes(Convert.ToInt32(value, invariant));
-			else if (type.StartsWith("bit"))
-				data = new byte[] { Convert.ToByte(value, invariant) };
 			else
-				data = BitConverter.GetBytes(Convert.ToDouble(value, invariant));
+				data = new byte[] { Convert.ToByte(value, invariant) };
 			Bytes((byte)data.Length);
 			Bytes(data);
 		}
