@@ -93,7 +93,10 @@ namespace ZalriLor.Facade
 				//从当前bin目录中获得				
 				file = Path.GetDirectoryName(System.Reflection.Assembly.GetCallingAssembly().Location) + "\\ZalriLorServer.config";
 				ConnectString = GetConfig(file,CONNECTSTRING_KEYNAME);				
-				MaxRecordOnceGet = Convert.ToInt16(GetConfig(file,MAXRECORDONCEGET_KEYNAME));
+				string maxRecordOnceGet = GetConfig(file,MAXRECORDONCEGET_KEYNAME);
+				// A missing file or key keeps the default batch size.
+				if(maxRecordOnceGet.Length>0)
+					MaxRecordOnceGet = Convert.ToInt16(maxRecordOnceGet);
 			}
 		}
 

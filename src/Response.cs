@@ -435,14 +435,14 @@ namespace ZalriLor.Facade
                 adapter.InsertCommand = cmd;
                 // The builder is attached to the adapter. Only InsertCommand is set explicitly.
                 SqlCommandBuilder builder = new SqlCommandBuilder(adapter);
-                // Errors from this insert are caught here and do not reach SendData or Initialize.
-                // Those methods still return true after a failed insert, and in the Update path
-                // the delete has already run.
+                // Errors from this insert are passed on to SendData or Initialize, so a failed insert
+                // is not reported as success, though in the Update path the delete has already run.
                 adapter.Update(dataSet.Tables[0]);
             }
             catch (System.Exception exc)
             {
                 ex = exc;
+                throw;
             }
         }
         #endregion
@@ -480,6 +480,7 @@ namespace ZalriLor.Facade
             catch (System.Exception exc)
             {
                 ex = exc;
+                throw;
             }
         }
         #endregion
@@ -505,6 +506,7 @@ namespace ZalriLor.Facade
             catch (System.Exception exc)
             {
                 ex = exc;
+                throw;
             }
         }
         #endregion
@@ -575,6 +577,7 @@ namespace ZalriLor.Facade
             {
                 ex = exc;
                 DataEngine.RollBack();
+                throw;
             }
         }
         #endregion
@@ -630,6 +633,7 @@ namespace ZalriLor.Facade
             {
                 ex = exc;
                 DataEngine.RollBack();
+                throw;
             }
         }
         #endregion
@@ -684,6 +688,7 @@ namespace ZalriLor.Facade
             {
                 ex = exc;
                 DataEngine.RollBack();
+                throw;
             }
         }
         #endregion
@@ -734,6 +739,7 @@ namespace ZalriLor.Facade
             {
                 ex = exc;
                 DataEngine.RollBack();
+                throw;
             }
 
         }

@@ -8,6 +8,7 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Text.RegularExpressions;
 using System.Xml;
+using System.Xml.Linq;
 using Xunit;
 using ZalriLor.Interface;
 
@@ -85,6 +86,8 @@ namespace ZalriLor.Tests
 			Assert.True(_Common.SendData(first, type, UpdateState.Delete, new DataSet(), null));
 			Assert.Equal(0, Count(table, "ID_" + table, first));
 			Assert.Equal("B", Value(name, second));
+			// An Update that lacks a column of the record fails its insert, and says so.
+			Assert.False(_Common.SendData(second, type, UpdateState.Update, Table(new DataSet(), "ID_" + table + " Name_" + table, Row(second, "D")), null));
 		}
 
 		[Fact]
@@ -163,6 +166,22 @@ namespace ZalriLor.Tests
 			Assert.Equal(orders.Skip(10), next.Tables[1].Rows.Cast<DataRow>().Select(row => (Guid)row["ID_IndentBillOnNet"]).OrderBy(id => Array.IndexOf(orders, id)));
 		}
 
+		[Fact]
+		public void GetData_ConfigWithoutMaxRecordOnceGetGivesBatchOfTen()
+		{
+			for (int i = 0; i < 11; i++)
+				NewOrder(DATE, null);
+			string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+			Directory.CreateDirectory(dir);
+			foreach (string dll in new[] { "ZalriLor.Facade.dll", "ZalriLor.Interface.dll" })
+				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(dir, dll));
+			new XElement("configuration", new XElement("appSettings", new XElement("add", new XAttribute("key", "SqlConnectString"), new XAttribute("value", _ConnectString)))).Save(Path.Combine(dir, "ZalriLorServer.config"));
+			AppDomain domain = AppDomain.CreateDomain(dir, null, new AppDomainSetup { ApplicationBase = dir });
+			ICommon common = (ICommon)domain.CreateInstanceAndUnwrap("ZalriLor.Facade", "ZalriLor.Facade.Response");
+			Assert.Equal(10, common.GetData(Guid.Empty, null).Tables[0].Rows.Count);
+			Directory.Delete(dir, true);
+		}
+
 		[Theory]
 		[InlineData(UpdateType.BillType, "BillType", BILLTYPE, null, null)]
 		[InlineData(UpdateType.Customer, "Customer", CUSTOMER, null, null)]
@@ -198,12 +217,14 @@ namespace ZalriLor.Tests
 
 		#region branches
 		[Fact]
-		public void SendData_SaleBill_LinesThatFailLeaveNoHeader()
+		public void SaleBill_LinesThatFailLeaveNoHeaderAndReturnFalse()
 		{
 			Guid bill = Guid.NewGuid(), line = Guid.NewGuid();
-			_Common.SendData(bill, UpdateType.SaleBill, UpdateState.AuditSend, Table(Table(new DataSet(), SALEBILL, Row(bill)), SALEBILLPRODUCT, Row(line, bill), Row(line, bill)), null);
+			DataSet bills = Table(Table(new DataSet(), SALEBILL, Row(bill)), SALEBILLPRODUCT, Row(line, bill), Row(line, bill));
+			Assert.False(_Common.SendData(bill, UpdateType.SaleBill, UpdateState.AuditSend, bills, null));
 			Assert.Equal(0, Count("SaleBill", "ID_SaleBill", bill));
 			Assert.Equal(0, Count("SaleBillProduct", "ID_SaleBill", bill));
+			Assert.False(_Common.Initialize(UpdateType.SaleBill, bills, null));
 		}
 
 		[Fact]

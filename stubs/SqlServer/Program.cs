@@ -184,17 +184,25 @@ namespace ZalriLor.Stubs.SqlServer
 				return;
 			}
 			reader.ReadUInt16();
-			string sql = null;
+			string sql = null, unsupplied = null;
 			Dictionary<string, object> parameters = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 			for (int i = 0; reader.BaseStream.Position < reader.BaseStream.Length; i++)
 			{
 				string name = Encoding.Unicode.GetString(reader.ReadBytes(reader.ReadByte() * 2));
-				reader.ReadByte();
+				// A parameter sent as its default (status 0x02) has no value; SQL Server refuses it.
+				if ((reader.ReadByte() & 0x02) != 0 && i > 1)
+					unsupplied = unsupplied ?? name;
 				object value = ReadValue(reader);
 				if (i == 0)
 					sql = (string)value;
 				else if (i > 1)
 					parameters[name] = value;
+			}
+			if (unsupplied != null)
+			{
+				Error("The parameterized query expects the parameter '" + unsupplied + "', which was not supplied.");
+				Done(0xFE, 0x02, 0, 0);
+				return;
 			}
 			Run(sql, parameters, true);
 		}
