@@ -17,7 +17,7 @@ namespace ZalriLor.Facade
         private string DELETEPRODUCT_CMD = "DELETE Product WHERE ID_Product = '{0}'";
         private string DELETESALEBILL_CMD = "DELETE SaleBill WHERE ID_SaleBill = '{0}' DELETE SaleBillProduct WHERE ID_SaleBill = '{0}'";
         private string DELETESALERTNBILL_CMD = "DELETE SaleRtnBill WHERE ID_SaleRtnBill = '{0}' DELETE SaleRtnBillProduct WHERE ID_SaleRtnBill = '{0}'";
-        private string SALEOUTDEPOTBILL_CMD = "DELETE SaleOutDepotBill WHERE ID_SaleOutDepotBill = '{0}' DELETE SaleOutDepotBillProduct WHERE ID_SaleOutDepotBill = '{0}'";
+        private string DELETESALEOUTDEPOTBILL_CMD = "DELETE SaleOutDepotBill WHERE ID_SaleOutDepotBill = '{0}' DELETE SaleOutDepotBillProduct WHERE ID_SaleOutDepotBill = '{0}'";
         private string DELETEEXPRESSDELIVERY_CMD = "DELETE ExpressDelivery WHERE ID_ExpressDelivery = '{0}' DELETE ExpressDeliveryDetail WHERE ID_ExpressDelivery = '{0}'";
 
         private string UPDATEPRODUCTSTOCK_CMD = "UPDATE Product SET Quantity_Product = @p1 WHERE ID_Product = @p0";
@@ -202,7 +202,7 @@ namespace ZalriLor.Facade
                         }
                         else if (status == UpdateState.UnAudit)
                         {
-                            DataEngine.ExecuteCommand(conn, string.Format(SALEOUTDEPOTBILL_CMD, ObjID.ToString()));
+                            DataEngine.ExecuteCommand(conn, string.Format(DELETESALEOUTDEPOTBILL_CMD, ObjID.ToString()));
                         }
                         break;
                     case UpdateType.ExpressDelivery:
